@@ -41,7 +41,7 @@ public class RespawnControler : MonoBehaviour {
 		GameObject imp = Instantiate (impRef) as GameObject;
 
 		imp.transform.SetParent (placeToInstantiate.transform, false);
-		imp.transform.localPosition = placeToInstantiate.transform.position;
+		imp.transform.position = placeToInstantiate.transform.position;
 		imp.transform.localRotation = placeToInstantiate.transform.rotation;
 
 		positions.Add (position);
