@@ -60,8 +60,8 @@ public static class Play {
 
 	public static void Command(string line) {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (words.Length == 2 && words[0] == "wait") Engine.Run(float.Parse(words[1]));
-		else if (words.Length == 3 && words[0] == "click") Engine.Click(float.Parse(words[1]), float.Parse(words[2]));
+		if (words is ["wait", var seconds]) Engine.Run(float.Parse(seconds));
+		else if (words is ["click", var x, var y]) Engine.Click(float.Parse(x), float.Parse(y));
 		else if (line.Split('.') is [var name, var method]) GameObject.Find(name)?.SendMessage(method);
 	}
 

@@ -110,13 +110,17 @@ public class GameTests {
 	public void ClickingAnImpExpurgesIt() {
 		StartMain();
 		var imp = WaitForImps()[0];
-		Press("click 0 0");
-		Assert.Contains("TXT_HUD_NumberOfImps (0.00, 0.00) 0", Engine.Draw());
 		var at = imp.transform.position;
-		Play.Command($"click {at.x + 0.4f} {at.y - 0.4f}");
+		var click = $"click {at.x + 0.4f} {at.y - 0.4f}";
+		Play.Command("click 0 0");
+		Play.Command("GameControler.pauseGame");
+		Play.Command(click);
+		Assert.Contains("TXT_HUD_NumberOfImps (0.00, 0.00) 0", Engine.Draw());
+		foreach (var command in new[] { "GameControler.unPauseGame", click, click, "GameControler.pauseGame", "GameControler.unPauseGame" }) Play.Command(command);
 		Assert.Contains("TXT_HUD_NumberOfImps (0.00, 0.00) 1", Engine.Draw());
 		Assert.Equal("expurge", imp.GetComponent<AudioSource>().clip.name);
 		Engine.Run(0);
+		Assert.True(imp.transform.position == at);
 		Assert.DoesNotContain(imp, Imps());
 	}
 

@@ -5,6 +5,7 @@ public class Imp : MonoBehaviour {
 	GameObject girl;
 	public int velocity = 50;
 	public bool paused = true;
+	bool gamePaused = false;
 
 	public AudioClip expurgeSound;
 	public AudioClip develingSound;
@@ -20,7 +21,9 @@ public class Imp : MonoBehaviour {
 	}
 
 	void OnMouseDown() {
-		hit ();
+		if (!gamePaused) {
+			hit ();
+		}
 	}
 
 	void OnCollisionStay2D(Collision2D coll) {
@@ -34,6 +37,7 @@ public class Imp : MonoBehaviour {
 
 	void hit () {
 		paused = true;
+		GetComponent<BoxCollider2D> ().enabled = false;
 		GetComponent<Animator> ().SetTrigger ("expurge");
 		GameObject.Find ("GameControler").SendMessage ("upNumberOfImps");
 		GetComponent<AudioSource>().clip = expurgeSound;
@@ -42,7 +46,7 @@ public class Imp : MonoBehaviour {
 	}
 
 	void followGirl () {
-		if (!paused) {
+		if (!paused && !gamePaused) {
 			gameObject.transform.position = Vector3.Lerp (gameObject.transform.position, girl.transform.position, 1 / (velocity * Vector3.Distance (gameObject.transform.position, girl.transform.position)));
 		}
 	}	
@@ -56,10 +60,10 @@ public class Imp : MonoBehaviour {
 	}
 
 	void OnPauseGame() {
-		paused = true;
+		gamePaused = true;
 	}
 
 	void OnUnpauseGame() {
-		paused = false;
+		gamePaused = false;
 	}
 }
