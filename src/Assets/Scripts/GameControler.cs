@@ -42,9 +42,8 @@ public class GameControler : MonoBehaviour {
 
 		object[] objectsInScene = FindObjectsOfType(typeof(GameObject));
 		
-		foreach (object o in objectsInScene)
+		foreach (GameObject g in objectsInScene)
 		{
-			GameObject g = (GameObject)o;
 			g.SendMessage("OnPauseGame",SendMessageOptions.DontRequireReceiver);
 		}
 
@@ -62,9 +61,8 @@ public class GameControler : MonoBehaviour {
 		pausedModal.SetActive (false);
 
 		object[] objectsInScene = FindObjectsOfType(typeof(GameObject));		
-		foreach (object o in objectsInScene)
+		foreach (GameObject g in objectsInScene)
 		{
-			GameObject g = (GameObject)o;
 			g.SendMessage("OnUnpauseGame",SendMessageOptions.DontRequireReceiver);
 		}
 	}
